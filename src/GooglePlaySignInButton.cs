@@ -49,7 +49,7 @@ public class GooglePlaySignInButton : MonoBehaviour {
 			});
 		}
 
-		if (PlayerPrefs.GetInt("RedsKilles") >= 400) {
+		if (PlayerPrefs.GetInt("RedsKilled") >= 400) {
 			Social.ReportProgress("ACHIEVEMENT_ID_REDS_400", 100, (bool success) => {
 			});
 		}

@@ -68,7 +68,7 @@ public class MiniSoldierWeapon : MonoBehaviour
 
         // Moving right sets moveBack, which fires to the left; any other direction fires to the
         // right.
-        if (moveScript.currentMoveDirection == EnemyMovementScript.Direction.right)
+        if (moveScript.currentMoveDirection == EnemyMovementScript.MoveState.Right)
         {
             moveBack = true;
         }

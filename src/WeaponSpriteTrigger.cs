@@ -5,7 +5,6 @@ using UnityEngine.UI;
 
 using TMPro;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 
 
 /// <summary>

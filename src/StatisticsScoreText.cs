@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StatisticsScoreText : MonoBehaviour {
+
+    public void SetNewScore(int score)
+    {
+        GetComponent<TMPro.TextMeshProUGUI>().text = score.ToString();
+    }
+}
