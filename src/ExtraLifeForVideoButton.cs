@@ -1,7 +1,9 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 /// <summary>
-/// The extra life offer. The run ends when the countdown runs out.
+/// The extra life offer. A rewarded video watched to the end gives the second chance; otherwise the
+/// run ends when the countdown runs out.
 /// </summary>
 public class ExtraLifeForVideoButton : MonoBehaviour {
 
@@ -26,5 +28,19 @@ public class ExtraLifeForVideoButton : MonoBehaviour {
     {
         timeLeft = countdownTime;
         isCounting = true;
+    }
+
+    public void ShowVideo()
+    {
+        Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = HandleShowResult });
+    }
+
+    void HandleShowResult(ShowResult result)
+    {
+        if (result == ShowResult.Finished)
+        {
+            isCounting = false;
+            FindObjectOfType<PlayerDeathScript>().TakeSecondChance();
+        }
     }
 }
