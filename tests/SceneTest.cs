@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// Each test builds a small scene from the real scripts on the stand-in engine and runs frames.
 /// </summary>
-public abstract class SceneTest
+public abstract class SceneTest : IDisposable
 {
     protected const int Ground = 8, Shootable = 9;
 
@@ -16,6 +16,11 @@ public abstract class SceneTest
     {
         Host.Reset();
         UnityEngine.Random.InitState(7);
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(Host.Exceptions);
     }
 
     protected static void Run(float seconds)

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -23,11 +22,15 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<(Object target, float due)> destroys = new List<(Object, float)>();
         static readonly List<string> labels = new List<string>();
+        static readonly List<Exception> exceptions = new List<Exception>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int frame;
 
         /// <summary>The text of every GUI.Label drawn in the last frame.</summary>
         public static IReadOnlyList<string> GuiLabels { get { return labels; } }
+
+        /// <summary>What the scripts threw during the frames: logged and passed over, as in Unity.</summary>
+        public static IReadOnlyList<Exception> Exceptions { get { return exceptions; } }
 
         /// <summary>A GameObject kept out of the scene as a prefab asset: parent its children to it
         /// before adding their components. Instantiate gives live copies.</summary>
@@ -88,6 +91,7 @@ namespace UnityEngine
             invokes.Clear();
             destroys.Clear();
             labels.Clear();
+            exceptions.Clear();
             frame = 0;
             Time.Reset();
             Input.Reset();
@@ -209,7 +213,8 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                exceptions.Add(e.InnerException);
+                Console.Error.WriteLine(e.InnerException);
             }
             return true;
         }

@@ -99,31 +99,38 @@ namespace UnityEngine
 
         internal override Vector3 LocalExtents { get { return new Vector3(radius, Math.Max(height / 2f, radius), radius); } }
 
-        // Moves axis by axis and is pushed back out of the solid colliders it runs into.
+        // Moves axis by axis, in steps short enough not to pass through a wall, and is pushed back
+        // out of the solid colliders it runs into.
         public CollisionFlags Move(Vector3 motion)
         {
             collisionFlags = CollisionFlags.None;
+            Collider[] solids = Physics.Colliders().OfType<Collider>()
+                .Where(c => !c.isTrigger && !(c is CharacterController) && c.transform.root != transform.root).ToArray();
             for (int axis = 0; axis < 3; axis++)
             {
-                float d = motion[axis];
-                if (d == 0f) continue;
-                Vector3 p = transform.position;
-                p[axis] += d;
-                transform.position = p;
-                foreach (Collider solid in Physics.Colliders().OfType<Collider>())
-                {
-                    if (solid.isTrigger || solid is CharacterController || solid.transform.root == transform.root) continue;
-                    Box me = Box, other = solid.Box;
-                    if (!me.Overlaps(other)) continue;
-                    float push = d > 0 ? other.min[axis] - me.max[axis] : other.max[axis] - me.min[axis];
-                    if (Math.Abs(push) > Math.Abs(d) + 1e-3f) continue;
-                    p = transform.position;
-                    p[axis] += push;
-                    transform.position = p;
-                    collisionFlags |= axis != 1 ? CollisionFlags.Sides : d < 0 ? CollisionFlags.Below : CollisionFlags.Above;
-                }
+                int steps = (int)Math.Ceiling(Math.Abs(motion[axis]) / 0.1f);
+                for (int step = 0; step < steps; step++)
+                    MoveAxis(axis, motion[axis] / steps, solids);
             }
             return collisionFlags;
+        }
+
+        void MoveAxis(int axis, float d, Collider[] solids)
+        {
+            Vector3 p = transform.position;
+            p[axis] += d;
+            transform.position = p;
+            foreach (Collider solid in solids)
+            {
+                Box me = Box, other = solid.Box;
+                if (!me.Overlaps(other)) continue;
+                float push = d > 0 ? other.min[axis] - me.max[axis] : other.max[axis] - me.min[axis];
+                if (Math.Abs(push) > Math.Abs(d) + 1e-3f) continue;
+                p = transform.position;
+                p[axis] += push;
+                transform.position = p;
+                collisionFlags |= axis != 1 ? CollisionFlags.Sides : d < 0 ? CollisionFlags.Below : CollisionFlags.Above;
+            }
         }
     }
 
