@@ -5,17 +5,6 @@ using Xunit;
 
 public class CombatTests : SceneTest
 {
-    static GameObject Target(string name, float x, float health, float y = 1)
-    {
-        GameObject enemy = Make(name, x, y);
-        enemy.tag = "Enemy";
-        enemy.layer = Shootable;
-        Add<BoxCollider>(enemy);
-        Add<Animator>(enemy);
-        Add<HealthScript>(enemy, h => h.healthPoints = health);
-        return enemy;
-    }
-
     static GameObject Popup(string name)
     {
         GameObject prefab = Host.Prefab(name);

@@ -53,6 +53,18 @@ public abstract class SceneTest : IDisposable
         return go;
     }
 
+    /// <summary>A shootable enemy: tag Enemy, layer 9, a box and its health.</summary>
+    protected static GameObject Target(string name, float x, float health = 1f, float y = 1)
+    {
+        GameObject enemy = Make(name, x, y);
+        enemy.tag = "Enemy";
+        enemy.layer = Shootable;
+        Add<BoxCollider>(enemy);
+        Add<Animator>(enemy);
+        Add<HealthScript>(enemy, h => h.healthPoints = health);
+        return enemy;
+    }
+
     protected static T Text<T>(string name) where T : TMP_Text
     {
         GameObject go = Make(name);

@@ -5,17 +5,6 @@ using Xunit;
 
 public class WeaponTests : SceneTest
 {
-    static GameObject Enemy(string name, float x, float health = 1f)
-    {
-        GameObject enemy = Make(name, x, 1);
-        enemy.tag = "Enemy";
-        enemy.layer = Shootable;
-        Add<BoxCollider>(enemy);
-        Add<Animator>(enemy);
-        Add<HealthScript>(enemy, h => h.healthPoints = health);
-        return enemy;
-    }
-
     /// <summary>A weapon slot of the ability canvas and its weapon in the player's hand.</summary>
     static GameObject Slot<TTrigger>(GameObject player, Ability ability, System.Action<TTrigger> set = null) where TTrigger : MonoBehaviour
     {
@@ -57,7 +46,7 @@ public class WeaponTests : SceneTest
         GameObject player = Player();
         GameObject slot = Slot<RaycastShootTriggerable>(player, Laser(), r => r.animatorParameter = "Shoot");
         Hold(player, slot);
-        GameObject target = Enemy("Target", 3f);
+        GameObject target = Target("Target", 3f);
         Add<CharacterController>(target);
         Add<ImpactReceiver>(target);
         GameObject camera = GameObject.FindWithTag("ScreenShaker");
@@ -94,7 +83,7 @@ public class WeaponTests : SceneTest
         other.aName = "Other";
         other.gunDamage = 5f;
         Hold(player, Slot<RaycastShootTriggerable>(player, laser, r => r.animatorParameter = "Shoot"), Slot<RaycastShootTriggerable>(player, other, r => r.animatorParameter = "Shoot"));
-        GameObject target = Enemy("Target", 3f, 10f);
+        GameObject target = Target("Target", 3f, 10f);
         Run(0.1f);
         Host.HoldButtons("Fire1");
         Run(2.5f);
@@ -140,7 +129,7 @@ public class WeaponTests : SceneTest
         launcher.projectile = Grenade();
         launcher.maxSpreadAngle = 0;
         Hold(player, Slot<ProjectileShootTriggerable>(player, launcher, p => p.animatorParameter = "Throw"));
-        GameObject enemy = Enemy("Enemy", 3f);
+        GameObject enemy = Target("Enemy", 3f);
         Run(0.1f);
         Host.HoldButtons("Fire1");
         Host.RunFrame();
@@ -161,7 +150,7 @@ public class WeaponTests : SceneTest
     public void ATimedExplosionDamagesTheAreaLessWithDistance()
     {
         Player();
-        GameObject near = Enemy("Near", 1f, 5f), far = Enemy("Far", 2f, 5f), outside = Enemy("Outside", 3f, 5f);
+        GameObject near = Target("Near", 1f, 5f), far = Target("Far", 2f, 5f), outside = Target("Outside", 3f, 5f);
         Object.Instantiate(Grenade(0.5f), new Vector3(0, 1, 0), Quaternion.identity);
         Run(0.4f);
         Assert.Equal(5f, near.GetComponent<HealthScript>().healthPoints);

@@ -65,10 +65,7 @@ namespace UnityEngine
         public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
-    public class Texture2D : Object
-    {
-        public Texture2D(int width, int height) { }
-    }
+    public class Texture2D : Object { }
 
     public class Sprite : Object { }
 
@@ -133,7 +130,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>

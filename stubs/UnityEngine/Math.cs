@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
         public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
     }
 

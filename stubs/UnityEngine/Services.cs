@@ -74,7 +74,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -99,11 +98,11 @@ namespace UnityEngine
             for (int i = 0; i < Math.Max(heldTouches.Length, lastTouches.Length); i++)
             {
                 if (i >= heldTouches.Length)
-                    now.Add(new Touch { fingerId = i, position = lastTouches[i], phase = TouchPhase.Ended });
+                    now.Add(new Touch { position = lastTouches[i], phase = TouchPhase.Ended });
                 else if (i >= lastTouches.Length)
-                    now.Add(new Touch { fingerId = i, position = heldTouches[i], phase = TouchPhase.Began });
+                    now.Add(new Touch { position = heldTouches[i], phase = TouchPhase.Began });
                 else
-                    now.Add(new Touch { fingerId = i, position = heldTouches[i], phase = (Vector3)heldTouches[i] == lastTouches[i] ? TouchPhase.Stationary : TouchPhase.Moved });
+                    now.Add(new Touch { position = heldTouches[i], phase = (Vector3)heldTouches[i] == lastTouches[i] ? TouchPhase.Stationary : TouchPhase.Moved });
             }
             touches = now.ToArray();
             lastTouches = heldTouches.ToArray();
