@@ -74,7 +74,8 @@ namespace UnityEngine
                 if (from is Behaviour b) ((Behaviour)to).enabledSelf = b.enabledSelf;
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-            copy.isPrefab = false;
+            foreach (Object made in map.Values)
+                if (made is GameObject go) go.isPrefab = false;
             Host.Refresh(copy);
             return (T)map[original];
         }
