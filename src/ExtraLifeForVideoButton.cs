@@ -37,7 +37,7 @@ public class ExtraLifeForVideoButton : MonoBehaviour {
 
     void HandleShowResult(ShowResult result)
     {
-        if (result == ShowResult.Finished)
+        if (result == ShowResult.Finished && isCounting)
         {
             isCounting = false;
             FindObjectOfType<PlayerDeathScript>().TakeSecondChance();

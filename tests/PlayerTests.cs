@@ -110,6 +110,10 @@ public class PlayerTests : SceneTest
         Run(1f);
         Assert.Equal("9", GameObject.Find("Highscore").GetComponent<TextMeshProUGUI>().text);
         Assert.False(GameObject.Find("LootButton").GetComponent<Button>().interactable);
+        GameObject.Find("Offer").GetComponent<ExtraLifeForVideoButton>().ShowVideo();
+        float x = player.transform.position.x;
+        Run(0.5f);
+        Assert.Equal(x, player.transform.position.x);
 
         Host.Reset();
         player = Player();
