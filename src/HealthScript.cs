@@ -35,7 +35,7 @@ public class HealthScript : MonoBehaviour {
         HealthPopupManager popupManager = FindObjectOfType<HealthPopupManager>();
         if (popupManager)
         {
-            popupManager.SpawnDamageText((int)(damage * 100), transform.position);
+            popupManager.SpawnDamageText(Mathf.RoundToInt(damage * 100), transform.position);
         }
 
         if (healthPoints <= 0)
@@ -65,7 +65,7 @@ public class HealthScript : MonoBehaviour {
     /// </summary>
     public void KillAndSpawnRager()
     {
-        if (mySpawner != null && !ragerSpawned)
+        if (mySpawner != null && !ragerSpawned && !isDead)
         {
             ragerSpawned = true;
             if (myColour == "Red")

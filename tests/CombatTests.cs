@@ -25,12 +25,13 @@ public class CombatTests : SceneTest
         HealthScript health = enemy.GetComponent<HealthScript>();
         health.SetSpawnObject(null, "Red");
         Host.RunFrame();
-        health.ApplyDamage(0.5f);
+        health.ApplyDamage(0.53f);
         health.ApplyDamage(1.5f);
         health.ApplyDamage(3f);
         health.ApplyDamage(7f);
         Host.RunFrame();
         Assert.Equal(new[] { "Low(Clone)", "Medium(Clone)", "High(Clone)", "Critical(Clone)" }, new[] { 0, 1, 2, 3 }.Select(i => popups.transform.GetChild(i).name));
+        Assert.Equal("53", popups.transform.GetChild(0).GetComponentInChildren<TextMeshPro>().text);
         Assert.Equal("300", popups.transform.GetChild(2).GetComponentInChildren<TextMeshPro>().text);
         Assert.Equal(2f, popups.transform.GetChild(3).GetComponentInChildren<HealthPopup>().transform.position.y, 3);
         Assert.False(health.isDead);

@@ -120,6 +120,11 @@ public class EnemyTests : SceneTest
         Run(0.5f);
         Assert.Equal(1, Count("RedRager"));
         Assert.Equal(0, PlayerPrefs.GetInt("RedsKilled"));
+        GameObject rager = GameObject.Find("RedRager(Clone)");
+        rager.GetComponent<HealthScript>().ApplyDamage(1f);
+        rager.transform.position = deathArea.transform.position;
+        Run(0.1f);
+        Assert.Equal(1, Count("RedRager"));
     }
 
     [Fact]

@@ -187,6 +187,8 @@ namespace UnityEngine
         public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
     public static class Random
