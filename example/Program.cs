@@ -93,6 +93,7 @@ static class Program
         ScoreCanvas scoreCanvas = Make("ScoreCanvas").AddComponent<ScoreCanvas>();
         scoreCanvas.scoreCounter = score;
         scoreCanvas.scoreText = Text<TextMeshProUGUI>("Score");
+        scoreCanvas.crystalScoreText = Text<TextMeshProUGUI>("CrystalScore");
         scoreCanvas.highscoreText = Text<TextMeshProUGUI>("Highscore");
         Make("LootButton").AddComponent<Button>().gameObject.AddComponent<LootButton>();
         Text<ScorePanel>("ScorePanel");

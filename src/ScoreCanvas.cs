@@ -5,6 +5,7 @@ public class ScoreCanvas : MonoBehaviour {
 
     public ScoreCounter scoreCounter;
     public TextMeshProUGUI scoreText;
+    public TextMeshProUGUI crystalScoreText;
     public TextMeshProUGUI highscoreText;
 
     /// <summary>
@@ -19,6 +20,7 @@ public class ScoreCanvas : MonoBehaviour {
         }
 
         scoreText.text = score.ToString();
+        crystalScoreText.text = scoreCounter.crystalScore.ToString();
         highscoreText.text = PlayerPrefs.GetInt("Highscore").ToString();
     }
 }

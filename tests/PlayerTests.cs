@@ -38,7 +38,7 @@ public class PlayerTests : SceneTest
 
     static GameObject DeathScene(GameObject player, bool extraLife)
     {
-        Add<ScoreCounter>(Text<TextMeshProUGUI>("ScoreText").gameObject, s => s.score = 7);
+        Add<ScoreCounter>(Text<TextMeshProUGUI>("ScoreText").gameObject, s => { s.score = 7; s.crystalScore = 2; });
         GameObject light = Make("PlayerLight");
         light.tag = "PlayerLight";
         Add<Light>(light);
@@ -54,7 +54,7 @@ public class PlayerTests : SceneTest
         }
         Make("AbilityCanvas");
         Make("_GameplayMusicPlayer");
-        Add<ScoreCanvas>(Make("ScoreCanvas"), c => { c.scoreCounter = Object.FindObjectOfType<ScoreCounter>(); c.scoreText = Text<TextMeshProUGUI>("Score"); c.highscoreText = Text<TextMeshProUGUI>("Highscore"); });
+        Add<ScoreCanvas>(Make("ScoreCanvas"), c => { c.scoreCounter = Object.FindObjectOfType<ScoreCounter>(); c.scoreText = Text<TextMeshProUGUI>("Score"); c.crystalScoreText = Text<TextMeshProUGUI>("CrystalScore"); c.highscoreText = Text<TextMeshProUGUI>("Highscore"); });
         GameObject loot = Make("LootButton");
         Add<Button>(loot);
         Add<LootButton>(loot, l => l.price = 5);
@@ -92,6 +92,7 @@ public class PlayerTests : SceneTest
         Run(1f);
         Assert.True(GameObject.Find("ScorePanel").GetComponent<Animator>().GetBool("isOpen"));
         Assert.Equal("7", GameObject.Find("Score").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("2", GameObject.Find("CrystalScore").GetComponent<TextMeshProUGUI>().text);
         Assert.Equal(7, PlayerPrefs.GetInt("Highscore"));
         Assert.True(GameObject.Find("LootButton").GetComponent<Button>().interactable);
     }
