@@ -132,12 +132,10 @@ public class CombatTests : SceneTest
         GameObject enemy = Target("Enemy", 0, 100f);
         ParticleSystem once = Add<ParticleSystem>(Make("Flamer", 1, 1), p => p.duration = 0.5f);
         Add<ParticleApplyDOT>(once.gameObject, d => { d.objectToAttach = FirePrefab(); d.myLayerMask = 1 << Shootable; d.onlyTriggerOnce = true; });
-        once.Play();
         Run(1f);
         Assert.Single(enemy.GetComponentsInChildren<FireDOT>());
         ParticleSystem often = Add<ParticleSystem>(Make("Flamer2", -1, 1), p => p.duration = 0.1f);
         Add<ParticleApplyDOT>(often.gameObject, d => { d.objectToAttach = FirePrefab(); d.myLayerMask = 1 << Shootable; });
-        often.Play();
         Run(0.5f);
         Assert.True(enemy.GetComponentsInChildren<FireDOT>().Length > 3);
     }

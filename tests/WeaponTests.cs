@@ -210,7 +210,6 @@ public class WeaponTests : SceneTest
         GameObject main = Make("MainProjectile");
         main.SetActive(false);
         ParticleSystem particles = Add<ParticleSystem>(Make("Particles"), p => p.duration = 1f);
-        particles.Play();
         Add<TrailRendererOnSpace>(Make("Trail"), t => { t.mainProjectile = main; t.mainParticleSystem = particles; });
         Host.Hold(KeyCode.Space);
         Run(0.2f);

@@ -123,7 +123,8 @@ namespace UnityEngine
         }
 
         // Brings each component of the hierarchy up to date with its object's activation:
-        // Awake at first activation, OnEnable and OnDisable, coroutines stopped on deactivation.
+        // Awake at first activation, OnEnable and OnDisable, Play On Awake, coroutines stopped on
+        // deactivation.
         internal static void Refresh(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
@@ -140,6 +141,7 @@ namespace UnityEngine
                 {
                     c.live = live;
                     Call(c, live ? "OnEnable" : "OnDisable", null);
+                    if (live && c is ParticleSystem ps && ps.playOnAwake) ps.Play();
                 }
             }
             foreach (Transform child in go.transform.children.ToArray()) Refresh(child.gameObject);

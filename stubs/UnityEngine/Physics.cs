@@ -202,6 +202,8 @@ namespace UnityEngine
         /// <summary>Seconds a Play lasts unless it loops.</summary>
         public float duration { get; set; } = 5f;
         public bool loop { get; set; }
+        /// <summary>Plays when its object becomes active, as Unity's Play On Awake.</summary>
+        public bool playOnAwake { get; set; } = true;
         /// <summary>How near a collider must be to get hit by the particles.</summary>
         public float collisionRadius { get; set; } = 1f;
 
