@@ -122,7 +122,9 @@ static class Program
         grenades.hitForceSelf = 5;
         GameObject grenade = Host.Prefab("Grenade");
         GameObject blast = Make("Blast", 0, 0, grenade.transform);
-        blast.AddComponent<SphereCollider>().radius = 1.5f;
+        SphereCollider blastArea = blast.AddComponent<SphereCollider>();
+        blastArea.radius = 1.5f;
+        blastArea.isTrigger = true;
         grenade.AddComponent<SphereCollider>().isTrigger = true;
         grenade.AddComponent<MeshRenderer>();
         grenades.projectile = grenade.AddComponent<Rigidbody>();
