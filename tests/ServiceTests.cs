@@ -158,6 +158,12 @@ public class ServiceTests : SceneTest
         Assert.NotEqual(first, music.pitch);
 
         AudioClip clip = AudioClip.Create("hit", 500, 1, 1000, false);
+        GameObject explosion = Host.Prefab("Explosion");
+        Add<AudioSource>(explosion);
+        Add<ExplosionPlaySound>(explosion, e => e.explosionSound = clip);
+        AudioSource boom = Object.Instantiate(explosion).GetComponent<AudioSource>();
+        Host.RunFrame();
+        Assert.True(boom.isPlaying);
         AudioSource[] sources = new AudioSource[2];
         for (int i = 0; i < 2; i++)
         {
