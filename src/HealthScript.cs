@@ -14,7 +14,6 @@ public class HealthScript : MonoBehaviour {
 
     private EnemySpawner mySpawner;
     private string myColour;
-    private bool ragerSpawned;
 
     public void SetSpawnObject(EnemySpawner spawner, string colour)
     {
@@ -65,9 +64,8 @@ public class HealthScript : MonoBehaviour {
     /// </summary>
     public void KillAndSpawnRager()
     {
-        if (mySpawner != null && !ragerSpawned && !isDead)
+        if (mySpawner != null && !isDead)
         {
-            ragerSpawned = true;
             if (myColour == "Red")
             {
                 mySpawner.SpawnRedRager();
