@@ -53,11 +53,14 @@ public class CollectWeapon : MonoBehaviour {
     }
 
     /// <summary>
-    /// Requires at least one unlocked ability other than currentAbility. Draws repeat until a
-    /// different one comes up, so a crate always changes weapon.
+    /// Draws repeat until a different one comes up, so a crate changes weapon whenever another
+    /// ability is unlocked.
     /// </summary>
     public void SwitchToRandomWeapon()
     {
+        if (!unlockedAbilities.Exists(a => a != currentAbility))
+            return;
+
         bool b = false;
         while (!b)
         {

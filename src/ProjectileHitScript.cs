@@ -121,7 +121,7 @@ public class ProjectileHitScript : MonoBehaviour {
 			if (other.attachedRigidbody) {
 				Debug.Log ("Applying Force to " + other.gameObject.name);
 				Vector3 direction = (other.transform.position - this.transform.position);
-				other.attachedRigidbody.AddForce (-direction.normalized * hitForce);
+				other.attachedRigidbody.AddForce (direction.normalized * hitForce);
 			}
 		}
 	}

@@ -151,6 +151,7 @@ public class WeaponTests : SceneTest
     {
         Player();
         GameObject near = Target("Near", 1f, 5f), far = Target("Far", 2f, 5f), outside = Target("Outside", 3f, 5f);
+        Rigidbody pushed = Add<Rigidbody>(far, r => r.useGravity = false);
         Object.Instantiate(Grenade(0.5f), new Vector3(0, 1, 0), Quaternion.identity);
         Run(0.4f);
         Assert.Equal(5f, near.GetComponent<HealthScript>().healthPoints);
@@ -158,6 +159,7 @@ public class WeaponTests : SceneTest
         Assert.Equal(4.1f, near.GetComponent<HealthScript>().healthPoints, 3);
         Assert.Equal(4.2f, far.GetComponent<HealthScript>().healthPoints, 3);
         Assert.Equal(5f, outside.GetComponent<HealthScript>().healthPoints);
+        Assert.True(pushed.velocity.x > 0);
     }
 
     [Fact]
@@ -283,5 +285,16 @@ public class WeaponTests : SceneTest
             Assert.NotEqual("Locked", weapons.currentAbility.GetComponent<AbilityCooldown>().GetCurrentAbility().aName);
         }
         Assert.Equal(12, PlayerPrefs.GetInt("TotalCrates"));
+    }
+
+    [Fact]
+    public void ACrateOnAFreshSaveKeepsTheWeapon()
+    {
+        Text<TextMeshProUGUI>("WeaponText");
+        GameObject player = Player();
+        CrateScene(player, 1, "Pistol", "Laser");
+        Run(1f);
+        Assert.Equal("1", GameObject.Find("ScoreText").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("Pistol", player.GetComponent<CollectWeapon>().currentAbility.GetComponent<AbilityCooldown>().GetCurrentAbility().aName);
     }
 }
