@@ -85,6 +85,10 @@ public class FrostCondition : MonoBehaviour
                 }
 
             }
+            else
+            {
+                StartCoroutine(ApplyFrostAndWait());
+            }
 
         }
         else
