@@ -234,6 +234,9 @@ public class CombatTests : SceneTest
         Assert.Equal(0.5f, ufo.GetComponent<LineRenderer>().GetPosition(1).y, 3);
         Run(1f);
         Assert.Equal(3.8f, target.GetComponent<HealthScript>().healthPoints, 3);
+        ufo.transform.position = new Vector3(0, 14.5f, 0);
+        Run(1f);
+        Assert.Equal(3.8f, target.GetComponent<HealthScript>().healthPoints, 3);
     }
 
     [Fact]
