@@ -13,6 +13,7 @@ public class PlaySoundOnHit : MonoBehaviour {
     /// volume.
     /// </summary>
     private static int hitCount = 0;
+    private int myHitCount = 0;
 
 	// Use this for initialization
 	void Start () {
@@ -30,6 +31,7 @@ public class PlaySoundOnHit : MonoBehaviour {
             {
 
                 hitCount++;
+                myHitCount++;
 
                 aSource.volume = (float)1 / hitCount;
 
@@ -42,10 +44,18 @@ public class PlaySoundOnHit : MonoBehaviour {
 
     void ReduceHitCount()
     {
-        if (hitCount > 0)
+        if (myHitCount > 0)
         {
+            myHitCount--;
             hitCount--;
         }
+    }
+
+    // A destroyed or deactivated object gives back the hits it still counts.
+    void OnDisable()
+    {
+        hitCount -= myHitCount;
+        myHitCount = 0;
     }
 
 }

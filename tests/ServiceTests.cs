@@ -180,6 +180,7 @@ public class ServiceTests : SceneTest
         Assert.Equal(1f, sources[0].volume);
         Assert.Equal(0.5f, sources[1].volume);
         Assert.True(sources[1].isPlaying);
+        Object.Destroy(sources[1].gameObject);
         Run(1f);
         Object.Destroy(GameObject.Find("Rock"));
         Host.RunFrame();
