@@ -8,7 +8,8 @@ public class ApplyShaderIfIOS : MonoBehaviour
 	{
 	    // Reading .material gives this renderer its own material copy, so the shader change
 	    // affects only this object.
-	    this.GetComponent<MeshRenderer> ().material.shader = iOSShader;
+	    if (Application.platform == RuntimePlatform.IPhonePlayer)
+	        this.GetComponent<MeshRenderer> ().material.shader = iOSShader;
 	}
 	
 	private void Update ()

@@ -201,6 +201,7 @@ public class PlayerMovementScript : MonoBehaviour {
         if (controller.isGrounded)
         {
             moveDirection.y = jumpSpeed;
+            StopAllCoroutines();
             gravity = initialGravity;
             jumpHoldingTime = 0;
             jumpedHigher = false;
@@ -216,7 +217,8 @@ public class PlayerMovementScript : MonoBehaviour {
             {
                 jumpedHigher = true;
                 gravity = highJumpGravity;
-                // Restores initialGravity after 0.8 s even if the player has already landed.
+                // Restores initialGravity after 0.8 s even if the player has already landed; the
+                // next jump cancels it.
                 StartCoroutine(WaitAndResetGravity());
             }
         }

@@ -56,11 +56,13 @@ public class ThunderAndLightning : MonoBehaviour {
 
     public void ActivateThunder()
     {
-        // The guard prevents starting a second coroutine. Reactivating while the old loop is still
-        // in a wait lets that loop continue, so two loops can run.
+        // The guard prevents starting a second coroutine. Reactivating stops the old loop, which
+        // may still be in a wait, so only one loop runs.
         if(!isPlaying)
         {
             isPlaying = true;
+            StopAllCoroutines();
+            myLight.enabled = false;
             StartCoroutine(PlayThunderAndLightning());
         }
     }

@@ -62,6 +62,8 @@ namespace UnityEngine
             return coroutine;
         }
 
+        public void StopAllCoroutines() { Host.StopCoroutines(this); }
+
         public void Invoke(string methodName, float time)
         {
             Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time });

@@ -147,7 +147,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) Refresh(child.gameObject);
         }
 
-        static void StopCoroutines(Component owner)
+        internal static void StopCoroutines(Component owner)
         {
             foreach (Coroutine co in coroutines)
                 if (co.owner == (object)owner) co.done = true;
