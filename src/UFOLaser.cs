@@ -91,8 +91,8 @@ public class UFOLaser : MonoBehaviour
 			if (health != null)
 			{
 				float distance = Vector3.Distance(gunEnd.position, hit.point);
-				// Damage falls linearly with distance, down to 0. Example: gunDamage 1, falloff 10 and
-				// distance 4 give 1 * (1 - 0.4) = 0.6.
+				// Damage falls linearly with distance, down to 0. Example: gunDamage 1, falloff 10
+				// and distance 4 give 1 * (1 - 0.4) = 0.6.
 				float calculatedDamage = Mathf.Max(0f, gunDamage * (1f - distance * damageFallOffPerUnit / 100));
 				calculatedDamage = (float)System.Math.Round(calculatedDamage, 2);
 				health.ApplyDamage(calculatedDamage);
