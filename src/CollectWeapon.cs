@@ -61,8 +61,8 @@ public class CollectWeapon : MonoBehaviour {
         if (!unlockedAbilities.Exists(a => a != currentAbility))
             return;
 
-        bool b = false;
-        while (!b)
+        bool switched = false;
+        while (!switched)
         {
             GameObject g;
             int s = UnityEngine.Random.Range(0, unlockedAbilities.Count);
@@ -89,7 +89,7 @@ public class CollectWeapon : MonoBehaviour {
                 g.GetComponent<Animator>().SetBool("isOpen", true);
                 g.GetComponent<AbilityCooldown>().ActivateAbility(true);
                 currentAbility = g;
-                b = true;
+                switched = true;
                 Debug.Log("Current ability: " + currentAbility);
             }
         }

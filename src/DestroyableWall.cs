@@ -23,11 +23,11 @@ public class DestroyableWall : MonoBehaviour {
     {
         // The raw healthPoints value is compared, not a percentage. The second limit is checked
         // first, so it must be the lower one for both sprites to show.
-        float healthPercentage = hs.healthPoints;
-        if (healthPercentage < secondHealthLimit)
+        float currentHealth = hs.healthPoints;
+        if (currentHealth < secondHealthLimit)
         {
             myRenderer.sprite = secondDamageSprite;
-        } else if (healthPercentage < firstHealthLimit)
+        } else if (currentHealth < firstHealthLimit)
         {
             myRenderer.sprite = firstDamageSprite;
         }

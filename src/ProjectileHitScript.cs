@@ -142,10 +142,10 @@ public class ProjectileHitScript : MonoBehaviour {
 			// With the collider off, no further trigger hits arrive.
 			coll.enabled = false;
 		}
-		Rigidbody rb2D = GetComponent<Rigidbody>();
-		if (rb2D) {
-			rb2D.velocity = new Vector3(0, 0, 0);
-			rb2D.isKinematic = true;
+		Rigidbody rb = GetComponent<Rigidbody>();
+		if (rb) {
+			rb.velocity = new Vector3(0, 0, 0);
+			rb.isKinematic = true;
 		}
 	}
 

@@ -63,12 +63,12 @@ public class ProjectileShootTriggerable : MonoBehaviour
 	public void Launch()
 	{
 		Vector3 rot = new Vector3 (0f, 0f, 0f);
-		bool floundering = player.transform.localScale.x < 0;
+		bool facingLeft = player.transform.localScale.x < 0;
 		Quaternion quaternionZero = Quaternion.Euler(new Vector3(rot.x, rot.y, rot.z));
 
 		// Facing left turns the spawn rotation 180 degrees about z, unless ignorePlayerDirection
 		// is set.
-		if (floundering && !ignorePlayerDirection)
+		if (facingLeft && !ignorePlayerDirection)
 		{
 			quaternionZero = Quaternion.Euler(new Vector3(rot.x, rot.y, rot.z + 180));
 		}

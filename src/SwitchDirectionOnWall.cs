@@ -10,10 +10,10 @@ public class SwitchDirectionOnWall : MonoBehaviour {
         if((myLayerMask.value & layerBitMask) > 0)
         {
             // Collided with wall > flip direction
-            EnemyMovementScript test = GetComponentInParent<EnemyMovementScript>();
-            if(test != null)
+            EnemyMovementScript enemy = GetComponentInParent<EnemyMovementScript>();
+            if(enemy != null)
             {
-                test.WaitAndSwitchDirection();
+                enemy.WaitAndSwitchDirection();
             }
             RatMovementScript rat = GetComponentInParent<RatMovementScript>();
             if(rat != null)
