@@ -10,8 +10,6 @@ public class CoconutSplit : MonoBehaviour {
 
     private void OnTriggerEnter(Collider other)
     {
-        int obj_Layer = 1 << other.gameObject.layer;
-
         if (other.tag == "Enemy" || other.tag == "DestroyableObject" || other.tag == "Plattform")
         {
 

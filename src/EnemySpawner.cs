@@ -273,7 +273,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(redEnemyPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Red");
 
@@ -297,7 +297,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(blueEnemyPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Blue");
 
@@ -320,7 +320,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(purpleEnemyPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Purple");
 
@@ -345,7 +345,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(greenEnemyPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Green");
 
@@ -362,7 +362,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(redRagerPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Red");
 
@@ -384,7 +384,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(blueRagerPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Blue");
 
@@ -406,7 +406,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(purpleRagerPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Purple");
 
@@ -428,7 +428,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         int tmp = Random.Range(0, mySpawnLocations.Length);
         Vector3 tmpPos = mySpawnLocations[tmp].transform.position;
-        GameObject portal = Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
+        Instantiate(portalToSpawn, tmpPos, Quaternion.identity);
         GameObject myInstance = Instantiate(greenRagerPrefab, tmpPos, Quaternion.identity);
         myInstance.GetComponent<HealthScript>().SetSpawnObject(this, "Green");
 

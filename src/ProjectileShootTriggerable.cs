@@ -79,7 +79,7 @@ public class ProjectileShootTriggerable : MonoBehaviour
 			                              
 			if (bulletSpawnLightSprite)
 			{
-				var lightP = Instantiate(bulletSpawnLightSprite, bulletSpawn.position, Quaternion.identity);
+				Instantiate(bulletSpawnLightSprite, bulletSpawn.position, Quaternion.identity);
 			}
 
 			// Each bullet rolls its own spread and sign, so several bullets fan out.
